@@ -128,11 +128,11 @@ public class PlayerController : MonoBehaviour
             float penal = 0.3f + (0.1f * DifPoint);
             if (_Movement.x > 0f)
             {
-                _MoveVar.x -= penal;
+                CamVel -= penal;
             }
             if (_Movement.x < 0f)
             {
-                _MoveVar.x += penal;
+                CamVel += penal;
             }
             CollideSlow--;
         }
@@ -230,8 +230,8 @@ public class PlayerController : MonoBehaviour
 
             //other lerpy controls to manage
             _MoveVar.y = _Rigidbody.velocity.y;
-            // Horizontal velocity is the camera's speed minus the edge correction plus player
-            // input, so zero input keeps pace with the camera.
+            // Horizontal velocity is the camera's speed (less any obstacle penalty) minus the edge
+            // correction plus player input, so zero input keeps pace with the camera.
             _MoveVar.x = CamVel - CamConVelMod + incSpeedCheck;
             _Rigidbody.velocity = _MoveVar;
 
