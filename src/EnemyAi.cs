@@ -137,8 +137,9 @@ public class EnemyAi : MonoBehaviour
                 RanAtk = Random.Range(0,3);
                 Debug.Log("Keeping reroll, RanAtk now = " + RanAtk);
             }
-            // At difficulty 3 the dash attack (2) is never chosen.
-            while (difInt == 3 && RanAtk == 2) {
+            // At difficulty 3 the dash attack (2) is never chosen, and this reroll keeps out a
+            // third repeat too.
+            while ((difInt == 3 && RanAtk == 2) || (prevAtks[0] == prevAtks[1] && RanAtk == prevAtks[0])) {
                 RanAtk = Random.Range(0,3);
                 Debug.Log("Rerolling to avoid rampdash bug");
             }

@@ -7,12 +7,14 @@ using UnityEngine.SceneManagement;
 /// <summary>Loads the example's scenes through SceneManager and looks up their objects.</summary>
 static class Game
 {
-    /// <summary>Loads the scene with a fixed seed and runs its first frame (Start, one step).</summary>
-    public static PlayerController Load(string scene)
+    /// <summary>Loads the scene with a fixed seed and runs its first frame (Start, one step),
+    /// with the runner's DifPoint set as the scene wakes.</summary>
+    public static PlayerController Load(string scene, float difPoint = 0f)
     {
         Scenes.Register();
         Random.InitState(1);
         Loop.Load(scene);
+        if (difPoint > 0f) Get<PlayerController>("Player").DifPoint = difPoint;
         Host.Frame();
         return GameObject.Find("Player")?.GetComponent<PlayerController>();
     }

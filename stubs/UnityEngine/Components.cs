@@ -104,10 +104,14 @@ namespace UnityEngine
     /// that does not loop stops at its length. With playOnAwake it plays when enabled.</summary>
     public class AudioSource : Behaviour
     {
+        float _volume = 1f;
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, time;
+        public float pitch = 1f, time;
         public bool loop, playOnAwake = true;
         public bool isPlaying { get; private set; }
+
+        /// <summary>Held between 0 and 1.</summary>
+        public float volume { get => _volume; set => _volume = Mathf.Clamp01(value); }
 
         public void Play()
         {
