@@ -20,9 +20,9 @@ static class Game
     }
 
     /// <summary>Loads the scene with the runner on the ground, past the first 21 steps.</summary>
-    public static PlayerController Grounded(string scene)
+    public static PlayerController Grounded(string scene, float difPoint = 0f)
     {
-        PlayerController runner = Load(scene);
+        PlayerController runner = Load(scene, difPoint);
         Host.Touch("JumpDetect", "Ground");
         Host.Frames(20);
         return runner;

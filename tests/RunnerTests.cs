@@ -10,8 +10,7 @@ public class RunnerTests
     [Fact]
     public void J5_RunnerSpeedsUpSteersAndKeepsPaceWithTheCamera()
     {
-        PlayerController runner = Game.Grounded("SampleScene");
-        runner.DifPoint = 2f;
+        PlayerController runner = Game.Grounded("SampleScene", 2f);
         Host.Move(1f);
         Host.Frames(5);
         Assert.Equal(0.3f, runner.incMove, 3);
@@ -99,8 +98,7 @@ public class RunnerTests
     [Fact]
     public void J8_ObstacleSlowsTheRunnerThenBlinksAway()
     {
-        PlayerController runner = Game.Grounded("SampleScene");
-        runner.DifPoint = 2f;
+        PlayerController runner = Game.Grounded("SampleScene", 2f);
         Host.Move(1f);
         Host.Frames(20);
         GameObject obstacle = GameObject.Find("Obstacle");

@@ -8,8 +8,6 @@ namespace UnityEngine.InputSystem
 {
     public enum InputActionPhase
     {
-        Disabled,
-        Waiting,
         Started,
         Performed,
         Canceled,

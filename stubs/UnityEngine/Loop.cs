@@ -13,7 +13,7 @@ namespace UnityEngine
     /// <summary>Host-side: the engine's frame loop. One frame is 0.02 s of real time.</summary>
     public static class Loop
     {
-        public const float Step = 0.02f;
+        internal const float Step = 0.02f;
         internal static readonly List<GameObject> Roots = new List<GameObject>();
         internal static readonly List<GameObject> Doomed = new List<GameObject>();
         internal static string SceneName, PendingLoad;

@@ -81,7 +81,7 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
 
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>The first object of that name that is active in the hierarchy, else null.</summary>
         public static GameObject Find(string name) => Loop.Objects().FirstOrDefault(o => o.name == name);
