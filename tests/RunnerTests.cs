@@ -243,18 +243,10 @@ public class RunnerTests
             if (step == 100) Assert.True(fired.GetComponent<AudioSource>().isPlaying);
         }
         Assert.False(fired.GetComponent<AudioSource>().isPlaying);
-        Host.Frames(105);
-        Assert.True(fired.GetChild(5).gameObject.activeSelf);
-        Host.Frames(100);
-        Assert.False(fired.GetChild(5).gameObject.activeSelf);
         Assert.Equal(0f, Game.Get<SkatingSFX>("Player").idleAudioSource.volume);
         Assert.Equal(0f, Game.Get<AudioSource>("Enemy").volume);
         Assert.All(Game.Get<LightningSFX>("Cloak").GetComponents<AudioSource>(), s => Assert.Equal(0f, s.volume));
-
-        InputAction.Fire("Jump", InputActionPhase.Started);
-        Host.Frame();
-        Assert.NotSame(runner, GameObject.Find("Player").GetComponent<PlayerController>());
-        Assert.Equal("SampleScene", Game.Scene);
+        BlinksEveryTwoSecondsThenAJumpRestarts(runner, fired.GetChild(5).gameObject, 105);
     }
 
     [Fact]
@@ -271,14 +263,22 @@ public class RunnerTests
         float[] alphas = { 0.48f, 0.28f, 0.08f };
         for (int i = 0; i < 3; i++) Assert.Equal(alphas[i], win.GetChild(i).GetComponent<SpriteRenderer>().color.a, 2);
         Assert.True(win.GetComponent<AudioSource>().isPlaying);
-        Host.Frames(305 - 138);
-        Assert.True(win.GetChild(3).gameObject.activeSelf);
         Host.Frames(100);
-        Assert.False(win.GetChild(3).gameObject.activeSelf);
         Assert.False(win.GetComponent<AudioSource>().isPlaying);
+        BlinksEveryTwoSecondsThenAJumpRestarts(runner, win.GetChild(3).gameObject, 305 - 238);
+    }
 
+    /// <summary>The prompt comes on after the given frames and goes off 2 s later; then a jump
+    /// press reloads the level.</summary>
+    static void BlinksEveryTwoSecondsThenAJumpRestarts(PlayerController runner, GameObject prompt, int framesToFirstBlink)
+    {
+        Host.Frames(framesToFirstBlink);
+        Assert.True(prompt.activeSelf);
+        Host.Frames(100);
+        Assert.False(prompt.activeSelf);
         InputAction.Fire("Jump", InputActionPhase.Started);
         Host.Frame();
         Assert.NotSame(runner, GameObject.Find("Player").GetComponent<PlayerController>());
+        Assert.Equal("SampleScene", Game.Scene);
     }
 }
