@@ -75,7 +75,10 @@ public class CameraMovement : MonoBehaviour
             if (HaltEnemy == true) {
                 t = 0f;
                 ResumeEnemy = true;
-                EnemyObj.GetComponent<EnemyAi>().enabled = false;
+                if (EnemyObj != null)
+                {
+                    EnemyObj.GetComponent<EnemyAi>().enabled = false;
+                }
                 return;
             } else if (ResumeEnemy == true) {
                 // After a halt, the enemy is pulled back to its base for about 0.7 seconds of
@@ -85,7 +88,10 @@ public class CameraMovement : MonoBehaviour
                 {
                     ResumeEnemy = false;
                 }
-                EnemyObj.transform.position = Vector2.Lerp(EnemyObj.transform.position, BasePosition.transform.position, t);
+                if (EnemyObj != null)
+                {
+                    EnemyObj.transform.position = Vector2.Lerp(EnemyObj.transform.position, BasePosition.transform.position, t);
+                }
             }
 
             if (EnemyObj != null)

@@ -6,6 +6,7 @@ public class MapColDetect : MonoBehaviour
     /// True while a collider tagged "Front" overlaps this node.
     /// </summary>
     public bool OnBlock;
+    private int fronts;
     
     // Start is called before the first frame update
     void Start()
@@ -16,6 +17,7 @@ public class MapColDetect : MonoBehaviour
     {
         if (other.CompareTag("Front"))
         {
+            fronts++;
             OnBlock = true;
         }
     }
@@ -24,8 +26,9 @@ public class MapColDetect : MonoBehaviour
     {
         if (other.CompareTag("Front"))
         {
-            // Leaving any one "Front" collider clears the flag, even if another still overlaps.
-            OnBlock = false;
+            // The flag clears only once no other "Front" collider still overlaps.
+            fronts--;
+            OnBlock = fronts > 0;
         }
     }
 

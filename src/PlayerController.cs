@@ -270,7 +270,7 @@ public class PlayerController : MonoBehaviour
                 }
                 else if (_Rigidbody.velocity.x < 0)
                 {
-                    if (_Rigidbody.velocity.x > -_Speed)
+                    if (_Rigidbody.velocity.x > _Speed)
                     {
                         PlayerAnimCon.SetBool("MoreSpeed", true);
                     }

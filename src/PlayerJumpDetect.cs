@@ -6,6 +6,7 @@ using UnityEngine;
 public class PlayerJumpDetect : MonoBehaviour
 {
     public bool canJump;
+    private int fronts;
 
     private void Start()
     {
@@ -22,6 +23,7 @@ public class PlayerJumpDetect : MonoBehaviour
     {
         if (other.CompareTag("Front"))
         {
+            fronts++;
             canJump = true;
         }
     }
@@ -30,8 +32,9 @@ public class PlayerJumpDetect : MonoBehaviour
     {
         if (other.CompareTag("Front"))
         {
-            // Any single exit clears canJump even if another "Front" trigger still overlaps.
-            canJump = false;
+            // canJump clears only once no other "Front" trigger still overlaps.
+            fronts--;
+            canJump = fronts > 0;
         }
     }
 }

@@ -24,8 +24,9 @@ public class ShowCover : MonoBehaviour
 
         if (BeginCover)
         {
-            // Forces normal speed so the fade is not stalled by a slider value of zero.
-            Time.timeScale = 1;
+            // Forces normal speed through the slider that TimeWarp turns into the timescale, so
+            // slow motion does not stall the fade.
+            GameObject.Find("TimeSlider").GetComponent<UnityEngine.UI.Slider>().value = 1;
             Color tempc = gameObject.GetComponent<SpriteRenderer>().color;
             // Alpha is not clamped; at 0.015 per step it reaches 1.5 after 100 fixed steps.
             AlphaLvl += 0.015f;

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Drives Time.timeScale from the "TimeSlider" value every frame, overriding any other writer such
-/// as ShowCover.
+/// Drives Time.timeScale from the "TimeSlider" value every frame, overriding any other writer.
 /// </summary>
 public class TimeWarp : MonoBehaviour
 {

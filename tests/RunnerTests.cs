@@ -63,6 +63,14 @@ public class RunnerTests
         Host.Touch("JumpDetect", "Ground");
         Host.Frame();
         Assert.True(sound.landAudioSource.isPlaying);
+
+        // Onto the next ground piece before leaving the last one: still on the ground.
+        new GameObject("NextGround") { tag = "Front" }.AddComponent<Collider2D>();
+        Host.Touch("JumpDetect", "NextGround");
+        Host.Leave("JumpDetect", "Ground");
+        Host.Frame();
+        InputAction.Fire("Jump", InputActionPhase.Started);
+        Assert.True(runner.Jumping);
     }
 
     [Fact]
